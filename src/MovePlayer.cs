@@ -16,8 +16,8 @@ public class MovePlayer : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         //Keyboard Input... But using GetAxis for true movement
-        transform.Translate (Vector3.forward * Input.GetAxis ("Vertical") * 0.125f);
-        transform.Rotate (Vector3.up * Input.GetAxis ("Horizontal") * 2.5f);
+        transform.Translate (Vector3.forward * Input.GetAxis ("Vertical") * 7.5f * Time.deltaTime);
+        transform.Rotate (Vector3.up * Input.GetAxis ("Horizontal") * 150 * Time.deltaTime);
         //Hand Movement
 
         /*  Transforming by Vector3.RIGHT makes it spin in weird awkward ways*/

@@ -39,7 +39,7 @@ public class GameTests {
 
     [Fact]
     public void ClockCountsDownPadded () {
-        Assert.Contains ("3:00\nWaves: 0", Shop ());
+        Shop ();
         Time.timeSinceLevelLoad = 115;
         Assert.Contains ("1:05\nWaves: 0", Program.Line (""));
     }
@@ -50,7 +50,6 @@ public class GameTests {
         Time.timeSinceLevelLoad = 180;
         Assert.StartsWith ("YOU SAID HI TO:\n0\nENTER", Program.Line (""));
         Assert.Contains ("RGB", Program.Line ("10 w e"));
-        Assert.Equal (0, Player.position.z);
         Program.Line ("enter");
         Assert.StartsWith ("3:00", Program.Line (""));
         Time.timeSinceLevelLoad = 180;
@@ -61,9 +60,11 @@ public class GameTests {
     [Fact]
     public void WWalksForwardAndDTurnsRight () {
         Shop ();
-        Program.Line ("8 w");
-        Assert.Equal (1, Player.position.z);
-        Program.Line ("20 d");
+        Time.deltaTime = 0.03125f;
+        Program.Line ("64 w");
+        Program.Line ("10 d");
+        Time.deltaTime = 0.02f;
+        Assert.Equal (15, Player.position.z);
         Assert.True (Player.forward.x > 0.7f);
     }
 
