@@ -21,10 +21,9 @@ public class MovePlayer : MonoBehaviour {
         //Hand Movement
 
         /*  Transforming by Vector3.RIGHT makes it spin in weird awkward ways*/
-        float Wave = 0;
         // Starts each frame from the rest pose, so releasing the axis returns the arm to rest.
         NewRot = OriginalRotation;
-        Wave = Input.GetAxis ("Wave");
+        float Wave = Input.GetAxis ("Wave");
         // Moves the raw quaternion z component directly, giving a tilt of up to 0.2 each way at
         // full input.
         NewRot.z -= (Wave * 0.2f);
@@ -35,10 +34,9 @@ public class MovePlayer : MonoBehaviour {
 
         // Only shoppers straight ahead and closer than 7.5 units count.
         if (Physics.Raycast (ray, out hit) && hit.collider.gameObject.name == "NPC" && Vector3.Distance (transform.position, hit.collider.gameObject.transform.position) < 7.5f) {
-            Quaternion ArmRot = Arm.transform.localRotation;
             // A wave needs the arm past -0.15 first, then past +0.15, so one swing each way counts
             // once.
-            if (ArmRot.z < -0.15f) {
+            if (Arm.transform.localRotation.z < -0.15f) {
                 if (!gameObject.GetComponent<AudioSource> ().isPlaying) {
                     // Random.Range(0, 99) gives 0 to 98, so dividing by 25 picks an index from 0
                     // to 3; at least four clips are needed.
